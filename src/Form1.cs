@@ -271,8 +271,7 @@ namespace Plotter_b
 			// 
 			// helpProviderPlotter
 			// 
-			this.helpProviderPlotter.HelpNamespace = "C:\\Documents and Settings\\abc\\My Documents\\Visual Studio Projects\\Plotter_b\\OrbPlot" +
-				"terHelpFile.htm";
+			this.helpProviderPlotter.HelpNamespace = "OrbPlotterHelpFile.htm";
             // 
             // lblPlotType
             // 
@@ -872,9 +871,9 @@ namespace Plotter_b
 			}
 			else if (comboBoxColour.Text == "Choropleth")
 			{			
-				// Only intensities 0 to 10 have a colour here. Larger values leave the pixel
-				// untouched, and 0 draws white on screen only, leaving plot as it is.
-				switch(intensity)
+				// intensity / 25 gives the 11 classes 0 to 10, one colour each. Class 0 draws white
+				// on screen only, leaving plot as it is.
+				switch(intensity / 25)
 				{
 					case 0:
 						dot.SetPixel(0, 0, Color.FromArgb(255, 255, 255));
@@ -924,6 +923,7 @@ namespace Plotter_b
 			}
 			else
 			{
+				intensity = intensity / 25;
 				dot.SetPixel(0, 0, Color.FromArgb(intensity * 25, intensity * 25, intensity * 25));
 				plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(intensity * 25, intensity * 25, intensity * 25));
 			}
