@@ -379,44 +379,54 @@ namespace Plotter_b
 
         private void Function_Plot()
         {
-			//Clear the Plot Drawing
-			for (int x = 0; x <= 499; x++)
+			// Whatever touches the bitmap or a control runs on the form's thread through Invoke,
+			// so the box never paints the bitmap while this worker thread writes to it.
+			Invoke(new MethodInvoker(delegate
 			{
-				// A pixel-by-pixel clear of 250,000 pixels runs on the worker thread, before any
-				// drawing.
-				for (int y = 0; y <= 499; y++)
+				//Clear the Plot Drawing
+				for (int x = 0; x <= 499; x++)
 				{
-					plot.SetPixel(x, y, Color.FromArgb(255, 255, 255));
+					// A pixel-by-pixel clear of 250,000 pixels runs on the form's thread, before any
+					// drawing.
+					for (int y = 0; y <= 499; y++)
+					{
+						plot.SetPixel(x, y, Color.FromArgb(255, 255, 255));
+					}
 				}
-			}
 			
-			//we will also clear the backing store of the plot so that if they change something the graph will go blank
-			try
-			{
-				if (File.Exists(@"C\\OrbPlot\\Test.bmp") )
-					File.Delete(@"C\\OrbPlot\\Test.bmp");
+				//we will also clear the backing store of the plot so that if they change something the graph will go blank
+				try
+				{
+					if (File.Exists(@"C:\\OrbPlot\\Test.bmp") )
+						File.Delete(@"C:\\OrbPlot\\Test.bmp");
 				
-				plot.Save(@"C:\\OrbPlot\\Test.bmp", plot.RawFormat); 
+					plot.Save(@"C:\\OrbPlot\\Test.bmp", plot.RawFormat); 
 				
-			}
-			finally
-			{
-			}
+				}
+				catch
+				{
+					// A backing store that cannot be written is reported when the finished plot is
+					// saved to it.
+				}
+				finally
+				{
+				}
 			
-			Graphics myGraphics = GraphPad.CreateGraphics(); 
-			Pen myPen = new System.Drawing.Pen(System.Drawing.Color.White); 
-			SolidBrush myOrangeBrush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.Control);  
+				Graphics myGraphics = GraphPad.CreateGraphics(); 
+				Pen myPen = new System.Drawing.Pen(System.Drawing.Color.White); 
+				SolidBrush myOrangeBrush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.Control);  
 						  
-			//It draws the rectangle 
-			myGraphics.DrawRectangle(myPen, 0, 0, 500, 500);
-			myOrangeBrush.Dispose();
-			myPen.Dispose();
-			myGraphics.Dispose();
-			// Pointing the PictureBox at the backing bitmap lets it repaint the plot after the
-			// window is covered or moved.
-			GraphPad.Image = plot;
+				//It draws the rectangle 
+				myGraphics.DrawRectangle(myPen, 0, 0, 500, 500);
+				myOrangeBrush.Dispose();
+				myPen.Dispose();
+				myGraphics.Dispose();
+				// Pointing the PictureBox at the backing bitmap lets it repaint the plot after the
+				// window is covered or moved.
+				GraphPad.Image = plot;
 						
-			statusBarPanel2.Text= "Plotting...";
+				statusBarPanel2.Text= "Plotting...";
+			}));
 			
 			int nInc;
 			// Unknown or typed text falls back to the default values in each of these switches, so
@@ -566,8 +576,8 @@ namespace Plotter_b
 						height = dScale * 8 * 25 * (r_temp * r_temp) * 
 							(r_temp * System.Math.Exp(-r_temp / 2)) * 
 							(r_temp * System.Math.Exp(-r_temp / 2)) * 
-							(0.4886 * System.Math.Cos(theta / nInc * (System.Math.PI / 180)))
-							* (0.4886 * System.Math.Cos(theta / nInc * (System.Math.PI / 180)));
+							(0.4886 * System.Math.Cos((double)theta / nInc * (System.Math.PI / 180)))
+							* (0.4886 * System.Math.Cos((double)theta / nInc * (System.Math.PI / 180)));
 					}
 					
 					else if (comboBoxFunc.Text == "3p")
@@ -578,7 +588,7 @@ namespace Plotter_b
 							 6)) *  System.Math.Exp(-r_temp / 3);
 						double a = System.Math.Sqrt(3 / (4 * System.Math.PI));
 						height = dScale * 2 * 2 * 20 * 4 * 
-							System.Math.Pow(a * n1 * System.Math.Cos(theta / nInc * (System.Math.PI / 180)),
+							System.Math.Pow(a * n1 * System.Math.Cos((double)theta / nInc * (System.Math.PI / 180)),
 							2);
 					}
 					
@@ -589,28 +599,28 @@ namespace Plotter_b
 						height = dScale * 0.45 * (r_temp * r_temp) *
 							 System.Math.Pow((r_temp * r_temp) * System.Math.Exp(-r_temp / 3) 
 							 * System.Math.Sqrt(5 / (4 * 4 * System.Math.PI)) *
-							(3 * System.Math.Pow(System.Math.Cos(theta / nInc * (System.Math.PI / 180)),2) - 1), 2);
-					}
-					
-					else if (comboBoxFunc.Text == "3d (m = 1)")
-					{
-						double c_param = 8 * scale;
-						double r_temp = (r / c_param);
-						height = dScale * 5 * 0.45 * (r_temp * r_temp) *
-							System.Math.Pow(r_temp * r_temp * System.Math.Exp(-r_temp / 3) 
-							* System.Math.Sqrt(15 / (8 * 4 * System.Math.PI)) *
-							(System.Math.Pow(System.Math.Sin(theta / nInc * (System.Math.PI / 180)),2)),2);
+							(3 * System.Math.Pow(System.Math.Cos((double)theta / nInc * (System.Math.PI / 180)),2) - 1), 2);
 					}
 					
 					else if (comboBoxFunc.Text == "3d (m = 2)")
 					{
 						double c_param = 8 * scale;
 						double r_temp = (r / c_param);
+						height = dScale * 5 * 0.45 * (r_temp * r_temp) *
+							System.Math.Pow(r_temp * r_temp * System.Math.Exp(-r_temp / 3) 
+							* System.Math.Sqrt(15 / (8 * 4 * System.Math.PI)) *
+							(System.Math.Pow(System.Math.Sin((double)theta / nInc * (System.Math.PI / 180)),2)),2);
+					}
+					
+					else if (comboBoxFunc.Text == "3d (m = 1)")
+					{
+						double c_param = 8 * scale;
+						double r_temp = (r / c_param);
 						height = dScale * 3 * 0.45 * (r_temp * r_temp) *
 							System.Math.Pow(r_temp * r_temp * System.Math.Exp(-r_temp / 3) 
 							* System.Math.Sqrt(15 / (2 * 4 * System.Math.PI)) *
-							(System.Math.Cos(theta / nInc * (System.Math.PI / 180)))
-							* (Math.Sin(theta / nInc * (System.Math.PI / 180))), 2);
+							(System.Math.Cos((double)theta / nInc * (System.Math.PI / 180)))
+							* (Math.Sin((double)theta / nInc * (System.Math.PI / 180))), 2);
 					}
 					
 					else if (comboBoxFunc.Text == "Sine wave")
@@ -691,7 +701,7 @@ namespace Plotter_b
 						
 							height = Math.Pow(mysine,2);
 						
-							height = (mysine * 255);
+							height = (height * 255);
 						}
 					}
 					
@@ -745,7 +755,7 @@ namespace Plotter_b
 						
 							height = Math.Pow(mysine,2);
 						
-							height = (mysine * 255);
+							height = (height * 255);
 						}
 					}
 					
@@ -788,26 +798,29 @@ namespace Plotter_b
 					// point. The bitmap is left partly drawn and the final save is skipped.
 					if (stop_plot) 
 						return;
-					Plot_Point(PlanePolar_Cartesian(newr, newt), height);
+					Invoke(new Action<Point, double>(Plot_Point), PlanePolar_Cartesian(newr, newt), height);
 				}
 			}
-			//save it to backing store
-			if (System.IO.File.Exists(@"C\\OrbPlot\\OrbPlot.bmp") )
-				System.IO.File.Delete(@"C\\OrbPlot\\OrbPlot.bmp");
+			Invoke(new MethodInvoker(delegate
+			{
+				//save it to backing store
+				if (System.IO.File.Exists(@"C:\\OrbPlot\\OrbPlot.bmp") )
+					System.IO.File.Delete(@"C:\\OrbPlot\\OrbPlot.bmp");
 			
-			try
-			{
-				plot.Save(@"C:\\OrbPlot\\OrbPlot.bmp", plot.RawFormat); 
-			}
-			catch (Exception err)
-			{
-				throw err;
-			}
-			finally
-			{
-			}
-			GraphPad.Image = plot;
-			statusBarPanel2.Text = "Plotter ready";
+				try
+				{
+					plot.Save(@"C:\\OrbPlot\\OrbPlot.bmp", plot.RawFormat); 
+				}
+				catch (Exception err)
+				{
+					MessageBox.Show("The plot could not be saved to its backing store: " + err.Message);
+				}
+				finally
+				{
+				}
+				GraphPad.Image = plot;
+				statusBarPanel2.Text = "Plotter ready";
+			}));
         }
 
         private Point PlanePolar_Cartesian(double r, double theta)
@@ -928,16 +941,20 @@ namespace Plotter_b
 				plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(intensity * 25, intensity * 25, intensity * 25));
 			}
 			g.DrawImageUnscaled(dot, toplot.X, toplot.Y);
+			dot.Dispose();
 			g.Dispose();
         }   
 		
 		private void plot_butn_Click(object sender, System.EventArgs e)
 		{
+			// A press while a plot is still running is ignored, so two threads never draw at once.
+			if (thrPlotting != null && thrPlotting.IsAlive)
+				return;
 			// The flag must be reset before the thread starts, or a plot following a cancel would
 			// stop at its first point.
 			stop_plot = false;
 			
-			Thread thrPlotting = new Thread( new ThreadStart(Function_Plot) );
+			thrPlotting = new Thread( new ThreadStart(Function_Plot) );
 			
 			// A background thread does not keep the process alive, so closing the form ends any
 			// plot in progress.
@@ -948,6 +965,10 @@ namespace Plotter_b
 		
 		private void btnExit_Click(object sender, System.EventArgs e)
 		{
+			// A running plot is stopped, its pending point drawn, before its bitmap goes.
+			stop_plot = true;
+			while (thrPlotting != null && thrPlotting.IsAlive)
+				Application.DoEvents();
 			plot.Dispose(); //Get rid of plot bitmap
 			this.Close(); //Close form
 		}

@@ -55,6 +55,13 @@ namespace OrbPlotter.Tests
 			Call("Function_Plot");
 		}
 
+		private static void PumpUntil(Func<bool> done)
+		{
+			DateTime giveUp = DateTime.Now.AddMinutes(1);
+			while (!done() && DateTime.Now < giveUp)
+				Application.DoEvents();
+		}
+
 		private int PointColour(string plotType, double height)
 		{
 			Field<ComboBox>("comboBoxColour").Text = plotType;
@@ -82,13 +89,84 @@ namespace OrbPlotter.Tests
 		}
 
 		[Fact]
-		public void Diffraction3PlotsTwiceJ1OfXOverX()
+		public void PlotButtonDrawsOnTheFormsThreadAndIgnoresASecondPress()
+		{
+			Control.CheckForIllegalCrossThreadCalls = true;
+			try
+			{
+				Field<ComboBox>("comboBoxFunc").Text = "Test";
+				Field<ComboBox>("comboBoxColour").Text = "Greyscale";
+				Field<ComboBox>("comboBoxPlotSpeed").Text = "Fast";
+				Call("plot_butn_Click", form, EventArgs.Empty);
+				// Once the centre is drawn, the running plot has read its scale.
+				PumpUntil(() => Plot.GetPixel(250, 250).ToArgb() == Color.Black.ToArgb());
+				Field<ComboBox>("comboBoxScale").Text = "x 2";
+				Call("plot_butn_Click", form, EventArgs.Empty);
+				PumpUntil(() => File.Exists(BackingStore));
+
+				Assert.True(File.Exists(BackingStore));
+				// At Default scale r = 72 is white; a second plot at x 2 would draw it grey.
+				Assert.Equal(Color.White.ToArgb(), Plot.GetPixel(322, 250).ToArgb());
+				Assert.Equal("Plotter ready", Field<StatusBarPanel>("statusBarPanel2").Text);
+			}
+			finally
+			{
+				Control.CheckForIllegalCrossThreadCalls = false;
+			}
+		}
+
+		[Fact]
+		public void PlotFinishesAndSaysSoWhenItsBackingStoreCannotBeSaved()
+		{
+			// A folder in the backing store's place makes its save fail.
+			Directory.CreateDirectory(BackingStore);
+			int messages = 0;
+			Timer closer = new Timer();
+			closer.Interval = 100;
+			closer.Tick += delegate
+			{
+				foreach (Form open in Application.OpenForms)
+					if (open != form)
+					{
+						messages++;
+						open.Close();
+						break;
+					}
+			};
+			closer.Start();
+			try
+			{
+				PlotFast("Test", "Greyscale");
+			}
+			finally
+			{
+				closer.Dispose();
+				Directory.Delete(BackingStore);
+			}
+
+			Assert.Equal(1, messages);
+			Assert.Equal(Color.Black.ToArgb(), Plot.GetPixel(250, 250).ToArgb());
+			Assert.Equal("Plotter ready", Field<StatusBarPanel>("statusBarPanel2").Text);
+		}
+
+		[Fact]
+		public void Diffraction3PlotsTheSquareOfTwiceJ1OfXOverX()
 		{
 			PlotFast("Diffraction 3", "Greyscale");
 
 			// r = 14 gives x = 14 / 7 = 2, where J1(2) = 0.5767248077568734, so the intensity is
-			// 2 * J1(2) / 2 * 255 = 147 and Greyscale draws 255 - 147.
-			Assert.Equal(255 - 147, Plot.GetPixel(250 + 14, 250).R);
+			// (2 * J1(2) / 2)^2 * 255 = 84 and Greyscale draws 255 - 84.
+			Assert.Equal(255 - 84, Plot.GetPixel(250 + 14, 250).R);
+		}
+
+		[Fact]
+		public void Orbital3dM1HasItsLobesBetweenTheAxes()
+		{
+			PlotFast("3d (m = 1)", "Greyscale");
+
+			// Its peak is at r = 72: full at 45 degrees, none at 90 degrees.
+			Assert.Equal(Color.Black.ToArgb(), Plot.GetPixel(250 + 51, 250 + 51).ToArgb());
+			Assert.Equal(Color.White.ToArgb(), Plot.GetPixel(250, 250 + 72).ToArgb());
 		}
 
 		[Fact]
