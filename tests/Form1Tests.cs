@@ -47,11 +47,16 @@ namespace OrbPlotter.Tests
 			get { return Field<Bitmap>("plot"); }
 		}
 
-		private void PlotFast(string function, string plotType)
+		private void ChooseFast(string function, string plotType)
 		{
 			Field<ComboBox>("comboBoxFunc").Text = function;
 			Field<ComboBox>("comboBoxColour").Text = plotType;
 			Field<ComboBox>("comboBoxPlotSpeed").Text = "Fast";
+		}
+
+		private void PlotFast(string function, string plotType)
+		{
+			ChooseFast(function, plotType);
 			Call("Function_Plot");
 		}
 
@@ -94,9 +99,7 @@ namespace OrbPlotter.Tests
 			Control.CheckForIllegalCrossThreadCalls = true;
 			try
 			{
-				Field<ComboBox>("comboBoxFunc").Text = "Test";
-				Field<ComboBox>("comboBoxColour").Text = "Greyscale";
-				Field<ComboBox>("comboBoxPlotSpeed").Text = "Fast";
+				ChooseFast("Test", "Greyscale");
 				Call("plot_butn_Click", form, EventArgs.Empty);
 				// Once the centre is drawn, the running plot has read its scale.
 				PumpUntil(() => Plot.GetPixel(250, 250).ToArgb() == Color.Black.ToArgb());
