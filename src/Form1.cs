@@ -560,12 +560,12 @@ namespace Plotter_b
 						double c_param = 7.5 * scale;
 						double r_temp = (r / c_param);
 						
-						double fUGTLettuce = (1 - (2 * r_temp / 3) + 
+						double fRadial = (1 - (2 * r_temp / 3) + 
 						   2 * r_temp * r_temp / 27) *  
 							System.Math.Exp(-1 * r_temp / 3);
-						double fWaggers = 1 / System.Math.Sqrt(4 * System.Math.PI);
+						double fAngular = 1 / System.Math.Sqrt(4 * System.Math.PI);
 						height = dScale * 2 * 55 * 25 * (r_temp * r_temp) * 
-							System.Math.Pow(fUGTLettuce * fWaggers, 2);
+							System.Math.Pow(fRadial * fAngular, 2);
 					}
 					
 					else if (comboBoxFunc.Text == "2p")
@@ -647,7 +647,7 @@ namespace Plotter_b
 						double c_param = 7 * scale;
 						double r_temp = (r / c_param); 
 						
-						double mysine = 0;
+						double mybessel = 0;
 						//if its at infinity just put it white!
 						if (r_temp == 0)
 							height = 255;
@@ -692,14 +692,14 @@ namespace Plotter_b
 								// The term (x/2)^(2k+1) / (k!(k+1)!) grows large before it shrinks
 								// for the larger x reached near r = 199, so the number of terms
 								// limits accuracy there.
-								mysine = mysine + Math.Pow(-1, k) *( 1 / (myfac1 * myfac2) ) * Math.Pow(r_temp/2,2*k+1);
+								mybessel = mybessel + Math.Pow(-1, k) *( 1 / (myfac1 * myfac2) ) * Math.Pow(r_temp/2,2*k+1);
 							}
 							
-							mysine = mysine * 2;
+							mybessel = mybessel * 2;
 							// r_temp is non-zero here because the zero case is handled above.
-							mysine = mysine / (r_temp);
+							mybessel = mybessel / (r_temp);
 						
-							height = Math.Pow(mysine,2);
+							height = Math.Pow(mybessel,2);
 						
 							height = (height * 255);
 						}
@@ -710,7 +710,7 @@ namespace Plotter_b
 						double c_param = 7 * scale;
 						double r_temp = (r / c_param); 
 						
-						double mysine = 0;
+						double mybessel = 0;
 						//if its at infinity just put it white!
 						if (r_temp == 0)
 							height = 255;
@@ -747,13 +747,13 @@ namespace Plotter_b
 								if (myfac2 <= 0)
 								myfac2 = 1;
 								
-								mysine = SpecialFunction.j1(r_temp);
+								mybessel = SpecialFunction.j1(r_temp);
 							}
 							
-							mysine = mysine * 2;
-							mysine = mysine / (r_temp);
+							mybessel = mybessel * 2;
+							mybessel = mybessel / (r_temp);
 						
-							height = Math.Pow(mysine,2);
+							height = Math.Pow(mybessel,2);
 						
 							height = (height * 255);
 						}
@@ -827,11 +827,11 @@ namespace Plotter_b
         {
 			int a;
 			int b; 
-			double heh = theta * (Math.PI / 180);
+			double radians = theta * (Math.PI / 180);
 			// Adding 250 moves the origin to the bitmap centre. For example, r = 100 and theta =
 			// 90 gives (250, 350), because y grows downward on screen.
-			a = System.Convert.ToInt32(r * System.Math.Cos(heh)) + 250; 
-			b = System.Convert.ToInt32(r * System.Math.Sin(heh)) + 250; 
+			a = System.Convert.ToInt32(r * System.Math.Cos(radians)) + 250; 
+			b = System.Convert.ToInt32(r * System.Math.Sin(radians)) + 250; 
 			
 			Point p = new Point(a, b);
 			
