@@ -414,11 +414,9 @@ namespace Plotter_b
 			
 				Graphics myGraphics = GraphPad.CreateGraphics(); 
 				Pen myPen = new System.Drawing.Pen(System.Drawing.Color.White); 
-				SolidBrush myOrangeBrush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.Control);  
 						  
 				//It draws the rectangle 
 				myGraphics.DrawRectangle(myPen, 0, 0, 500, 500);
-				myOrangeBrush.Dispose();
 				myPen.Dispose();
 				myGraphics.Dispose();
 				// Pointing the PictureBox at the backing bitmap lets it repaint the plot after the
@@ -717,38 +715,7 @@ namespace Plotter_b
 						else
 						{
 							height = 0;
-							for (int k = 0; k<=44; k++)
-							{
-								double myfac1 = 1;
-								double myfac2 = 1;
-								for (int  j = k; j >= 0  ; j--)
-								{
-									int divfact;
-									if (j <= 0)
-										divfact = 1;
-									else
-										divfact = j;
-									myfac1 = myfac1 * divfact;
-								}
-
-								for (int  j = k+1; j >= 0  ; j--)
-								{
-									
-									int divfact;
-									if (j <= 0)
-										divfact = 1;
-									else
-										divfact = j;
-									myfac2 = myfac2 * divfact;
-								}
-								if (myfac1 <= 0)
-									myfac1 = 1;
-
-								if (myfac2 <= 0)
-								myfac2 = 1;
-								
-								mybessel = SpecialFunction.j1(r_temp);
-							}
+							mybessel = SpecialFunction.j1(r_temp);
 							
 							mybessel = mybessel * 2;
 							mybessel = mybessel / (r_temp);
@@ -777,8 +744,6 @@ namespace Plotter_b
 					}
 					else
 					{
-						double c_param = 10;
-						double r_temp = (r / c_param);
 						height = 100;
 					}
 					
@@ -790,7 +755,6 @@ namespace Plotter_b
 					if (height >= 255)
 						height = 255;
 
-					double newr  = (double)r;
 					// Dividing as doubles gives sub-degree angles: with nInc = 10, theta 3601 maps
 					// to 360.1 degrees, and a full ring is 3600 points 0.1 degree apart.
 					double newt = (double)theta / nInc;
@@ -798,7 +762,7 @@ namespace Plotter_b
 					// point. The bitmap is left partly drawn and the final save is skipped.
 					if (stop_plot) 
 						return;
-					Invoke(new Action<Point, double>(Plot_Point), PlanePolar_Cartesian(newr, newt), height);
+					Invoke(new Action<Point, double>(Plot_Point), PlanePolar_Cartesian(r, newt), height);
 				}
 			}
 			Invoke(new MethodInvoker(delegate
@@ -833,9 +797,7 @@ namespace Plotter_b
 			a = System.Convert.ToInt32(r * System.Math.Cos(radians)) + 250; 
 			b = System.Convert.ToInt32(r * System.Math.Sin(radians)) + 250; 
 			
-			Point p = new Point(a, b);
-			
-			return p;
+			return new Point(a, b);
         }
 		
         /// <summary>
