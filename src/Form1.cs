@@ -848,48 +848,48 @@ namespace Plotter_b
 			{			
 				// intensity / 25 gives the 11 classes 0 to 10, one colour each. Class 0 draws white
 				// on screen only, leaving plot as it is.
-				switch(intensity / 25)
+				switch((Colours)(intensity / 25))
 				{
-					case 0:
+					case Colours.White:
 						dot.SetPixel(0, 0, Color.FromArgb(255, 255, 255));
 						break;
-					case 1:
+					case Colours.Violet:
 						dot.SetPixel(0, 0, Color.FromArgb(238, 130, 238));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(238, 130, 238));
 						break;
-					case 2:
+					case Colours.BlueVioelet:
 						dot.SetPixel(0, 0, Color.FromArgb(138, 43, 226));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(138, 43, 226));
 						break;
-					case 3:
+					case Colours.Blue:
 						dot.SetPixel(0, 0, Color.FromArgb(0, 0, 255));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(0, 0, 255));
 						break;
-					case 4:
+					case Colours.Turquoise:
 						dot.SetPixel(0, 0, Color.FromArgb(64, 224, 208));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(64, 224, 208));
 						break;
-					case 5:
+					case Colours.Green:
 						dot.SetPixel(0, 0, Color.FromArgb(0, 128, 0));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(0, 128, 0));
 						break;
-					case 6:
+					case Colours.Yellow:
 						dot.SetPixel(0, 0, Color.FromArgb(255, 255, 0));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(255, 255, 0));
 						break;
-					case 7:
+					case Colours.Orange:
 						dot.SetPixel(0, 0, Color.FromArgb(255, 165, 0));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(255, 165, 0));
 						break;
-					case 8:
+					case Colours.OrangeRed:
 						dot.SetPixel(0, 0, Color.FromArgb(255, 69, 0));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(255, 69, 0));
 						break;
-					case 9:
+					case Colours.Red:
 						dot.SetPixel(0, 0, Color.FromArgb(255, 0, 0));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(255, 0, 0));
 						break;
-					case 10:
+					case Colours.Black:
 						dot.SetPixel(0, 0, Color.FromArgb(0, 0, 0));
 						plot.SetPixel(toplot.X, toplot.Y, Color.FromArgb(0, 0, 0));
 						break;
